@@ -1,0 +1,18 @@
+using System.Reflection;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace RollTheDice
+{
+    public class AppTools
+    {
+        /// <summary>
+        /// The name is the embedded resource's full name, such as
+        /// "RollTheDice.images.Dark.face3.png".
+        /// </summary>
+        public ImageSource GetImageResource(string name)
+        {
+            return BitmapFrame.Create(Assembly.GetExecutingAssembly().GetManifestResourceStream(name), BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+        }
+    }
+}
