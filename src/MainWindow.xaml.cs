@@ -102,31 +102,20 @@ namespace RollTheDice
         }
 
         /// <summary>
-        /// Every die is rolled, hidden ones included, but only visible dice go into the text and
-        /// the sum. The sender and arguments are never read, which lets btnSettings_Click call this
-        /// with nulls.
+        /// Every die is rolled, hidden ones included, and each roll has UpdateResult rebuild the
+        /// text and the sum from the visible dice only. The sender and arguments are never read,
+        /// which lets btnSettings_Click call this with nulls.
         /// </summary>
         private void btnRoll_Click(object sender, RoutedEventArgs e)
         {
-            txtResult.Text = "";
-            int r = 0;
             foreach (UIElement el in canvas1.Children)
             {
                 if (el is ucShowDice)
                 {
                     ucShowDice ucTemp = (ucShowDice)el;
                     ucTemp.Roll();
-                    if (ucTemp.Visibility == System.Windows.Visibility.Visible)
-                    {
-                        txtResult.Text = txtResult.Text + "+" + ucTemp.J.ToString();
-                        r += ucTemp.J;
-                    }
-                    // Trim drops the "+" left in front of the first value, so "+3+5" becomes
-                    // "3+5".
-                    txtResult.Text = txtResult.Text.Trim("+".ToCharArray());
                 }
             }
-            txtResult.Text = txtResult.Text + " = " + r.ToString();
         }
 
         /// <summary>

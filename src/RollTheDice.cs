@@ -34,6 +34,7 @@ namespace RollTheDice
 
         private void btnClearField_Click(object sender, RoutedEventArgs e)
         {
+            richTextBox1.Document.Blocks.Clear();
         }
         
         private void btnAcceptLicense_Click(object sender, RoutedEventArgs e)

@@ -33,9 +33,9 @@ namespace RollTheDice
         }
 
         /// <summary>
-        /// A value from 1 to 10 loads that face into the matching image. A value of 0 returns
-        /// before the parent is told, so MyParentWindow must be set before any non-zero value is
-        /// assigned.
+        /// A value from 1 to 10 loads that face into the matching image and clears the others. A
+        /// value of 0 returns before the parent is told, so MyParentWindow must be set before any
+        /// non-zero value is assigned.
         /// </summary>
         public int J
         {
@@ -44,6 +44,7 @@ namespace RollTheDice
             { 
                 j = value;
                 if (j == 0) return;
+                foreach (Image img in grid1.Children) { img.Source = null; }
                 switch (j) 
                 {
                     case 1: img1.Source = DiceFaceImage(); break;
