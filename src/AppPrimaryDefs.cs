@@ -9,8 +9,6 @@ namespace RollTheDice
     /// </summary>
     public class AppPrimaryDefs : AppDefs
     {
-        public AppPrimaryDefs() { }
-
         //
         // AppPrimaryDefs
         //

@@ -36,10 +36,11 @@ namespace RollTheDice
         /// </summary>
         public void LoadApplicationSettings()
         {
-            if (!File.Exists(SettingsFile())) { return; }
+            string path = SettingsFile();
+            if (!File.Exists(path)) { return; }
             AppCurrentContext context = AppCurrentContext.GetInstance();
             Color color = context.DiceColor;
-            foreach (string line in File.ReadAllLines(SettingsFile()))
+            foreach (string line in File.ReadAllLines(path))
             {
                 string[] pair = line.Split(new char[] { AppDefs.FILES_APPLICATION_SETTINGS_FILE_SEPARATOR }, 2);
                 if (pair.Length != 2) { continue; }
