@@ -8,7 +8,7 @@ namespace RollTheDice
     {
         /// <summary>
         /// The name is the embedded resource's full name, such as
-        /// "RollTheDice.images.Dark.face3.png".
+        /// "RollTheDice.images.dice1.face3.png".
         /// </summary>
         public ImageSource GetImageResource(string name)
         {

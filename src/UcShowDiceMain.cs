@@ -132,8 +132,8 @@ namespace RollTheDice
 
         private ImageSource DiceFaceImage()
         {
-            // A J of 3 gives "RollTheDice.images.Dark.face3.png".
-            string imgpath = "RollTheDice.images.Dark.face" + J + ".png"; 
+            // A Face of "dice1" and a J of 3 give "RollTheDice.images.dice1.face3.png".
+            string imgpath = "RollTheDice.images." + Face + ".face" + J + ".png"; 
             ImageSource imgsrc = tools.GetImageResource(imgpath);
             return imgsrc;
         }
