@@ -31,8 +31,8 @@ namespace RollTheDice
             diceNumber = 2;
             selFace = "dice1";
             tmpRollUpTo = 6;
-            // Parents must be assigned before the rolls below, because each die's J setter calls
-            // UpdateResult on its parent.
+            // Parents must be assigned before the rolls below, because each die's DieValue setter
+            // calls UpdateResult on its parent.
             ucShowDice1.MyParentWindow = this; ucShowDice2.MyParentWindow = this;
             ucShowDice3.MyParentWindow = this; ucShowDice4.MyParentWindow = this;
             ucShowDice5.MyParentWindow = this; ucShowDice6.MyParentWindow = this;
@@ -135,8 +135,8 @@ namespace RollTheDice
                     ucShowDice ucTemp = (ucShowDice)el;
                     if (ucTemp.Visibility == System.Windows.Visibility.Visible)
                     {
-                        txtResult.Text = txtResult.Text + "+" + ucTemp.J.ToString();
-                        r += ucTemp.J;
+                        txtResult.Text = txtResult.Text + "+" + ucTemp.DieValue.ToString();
+                        r += ucTemp.DieValue;
                     }
                     txtResult.Text = txtResult.Text.Trim("+".ToCharArray());
                 }

@@ -22,7 +22,7 @@ namespace RollTheDice
         private static Random random = new Random();
         private System.Windows.Media.Color backColor;
         private int dieSize;
-        private int j;
+        private int dieValue;
         private AppTools tools;
         private RollTheDice.MainWindow myParentWindow;
 
@@ -37,15 +37,15 @@ namespace RollTheDice
         /// value of 0 returns before the parent is told, so MyParentWindow must be set before any
         /// non-zero value is assigned.
         /// </summary>
-        public int J
+        public int DieValue
         {
-            get { return j; }
+            get { return dieValue; }
             set 
             { 
-                j = value;
-                if (j == 0) return;
+                dieValue = value;
+                if (dieValue == 0) return;
                 foreach (Image img in grid1.Children) { img.Source = null; }
-                switch (j) 
+                switch (dieValue) 
                 {
                     case 1: img1.Source = DiceFaceImage(); break;
                     case 2: img2.Source = DiceFaceImage(); break;
@@ -127,13 +127,13 @@ namespace RollTheDice
         /// </summary>
         public void Roll()
         {
-            J = random.Next(1, AppCurrentContext.GetInstance().RollUpTo + 1);
+            DieValue = random.Next(1, AppCurrentContext.GetInstance().RollUpTo + 1);
         }
 
         private ImageSource DiceFaceImage()
         {
-            // A Face of "dice1" and a J of 3 give "RollTheDice.images.dice1.face3.png".
-            string imgpath = "RollTheDice.images." + Face + ".face" + J + ".png"; 
+            // A Face of "dice1" and a DieValue of 3 give "RollTheDice.images.dice1.face3.png".
+            string imgpath = "RollTheDice.images." + Face + ".face" + DieValue + ".png"; 
             ImageSource imgsrc = tools.GetImageResource(imgpath);
             return imgsrc;
         }
