@@ -14,7 +14,7 @@ namespace RollTheDice
     public partial class MainWindow : Window
     {
         private AppTools tools;
-        private int diceNumber, tmpRollUpTo;
+        private int diceNumber, rollUpTo;
         private System.Windows.Media.Color diceBackgroundColor;
         private string selFace;
 
@@ -30,7 +30,7 @@ namespace RollTheDice
             diceBackgroundColor = System.Windows.Media.Colors.White;
             diceNumber = 2;
             selFace = "dice1";
-            tmpRollUpTo = 6;
+            rollUpTo = 6;
             // Parents must be assigned before the rolls below, because each die's DieValue setter
             // calls UpdateResult on its parent.
             ucShowDice1.MyParentWindow = this; ucShowDice2.MyParentWindow = this;
@@ -45,15 +45,15 @@ namespace RollTheDice
                 diceBackgroundColor = AppCurrentContext.GetInstance().DiceColor;
                 diceNumber = AppCurrentContext.GetInstance().DiceCount;
                 selFace = AppCurrentContext.GetInstance().DiceFace;
-                tmpRollUpTo = AppCurrentContext.GetInstance().RollUpTo;
+                rollUpTo = AppCurrentContext.GetInstance().RollUpTo;
                 // Saved values are held to the range 1 to 9, so a stored 0 becomes 1 and a stored
                 // 12 becomes 9.
-                if (tmpRollUpTo < 1) { tmpRollUpTo = 1; }
-                if (tmpRollUpTo > 9) { tmpRollUpTo = 9; }
+                if (rollUpTo < 1) { rollUpTo = 1; }
+                if (rollUpTo > 9) { rollUpTo = 9; }
             }
             // This is written back on both paths so that ucShowDice.Roll reads the clamped or
             // default limit from the shared context.
-            AppCurrentContext.GetInstance().RollUpTo = tmpRollUpTo;
+            AppCurrentContext.GetInstance().RollUpTo = rollUpTo;
             // Visibility is set before rolling so the results built during the rolls already count
             // only the dice that will be shown.
             UpdateDiceVisibilityBasedOnDiceCount();
@@ -127,7 +127,7 @@ namespace RollTheDice
         public void UpdateResult()
         {
             txtResult.Text = "";
-            int r = 0;
+            int total = 0;
             foreach (UIElement el in canvas1.Children)
             {
                 if (el is ucShowDice)
@@ -136,12 +136,12 @@ namespace RollTheDice
                     if (ucTemp.Visibility == System.Windows.Visibility.Visible)
                     {
                         txtResult.Text = txtResult.Text + "+" + ucTemp.DieValue.ToString();
-                        r += ucTemp.DieValue;
+                        total += ucTemp.DieValue;
                     }
                     txtResult.Text = txtResult.Text.Trim("+".ToCharArray());
                 }
             }
-            txtResult.Text = txtResult.Text + " = " + r.ToString();
+            txtResult.Text = txtResult.Text + " = " + total.ToString();
         }
 
         /// <summary>
