@@ -85,8 +85,7 @@ namespace RollTheDice
             AppCurrentContext.GetInstance().DiceCount = diceNumber;
             AppCurrentContext.GetInstance().DiceColor = diceBackgroundColor;
             AppCurrentContext.GetInstance().DiceFace = selFace;
-            AppSettingsOperations ocSettings = new AppSettingsOperations();
-            ocSettings.SaveApplicationSettings();
+            new AppSettingsOperations().SaveApplicationSettings();
             Thread.Sleep(100);
         }
 

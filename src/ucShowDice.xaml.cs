@@ -85,8 +85,7 @@ namespace RollTheDice
         public void SetBackgroundColor(System.Windows.Media.Color c)
         {
             backColor = c;
-            System.Windows.Media.SolidColorBrush scb = new SolidColorBrush(c);
-            grid1.Background = scb;
+            grid1.Background = new SolidColorBrush(c);
         }
 
         /// <summary>
@@ -134,8 +133,7 @@ namespace RollTheDice
         {
             // A Face of "dice1" and a DieValue of 3 give "RollTheDice.images.dice1.face3.png".
             string imgpath = "RollTheDice.images." + Face + ".face" + DieValue + ".png"; 
-            ImageSource imgsrc = tools.GetImageResource(imgpath);
-            return imgsrc;
+            return tools.GetImageResource(imgpath);
         }
     }
 }
